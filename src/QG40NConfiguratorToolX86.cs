@@ -1,5 +1,6 @@
 using Microsoft.VisualBasic;
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace QG40NConfiguratorToolX86
@@ -154,6 +155,67 @@ namespace QG40NConfiguratorToolX86
 		public static bool MainWindowIsOpen = false;
         public static bool USB_Pending = false;
         public static bool CommunicationBusy = false;
+    }
+
+    public static class Constants
+    {
+        public const int VID = 0x16C0;
+        public const int PID = 0x05DF;
+        public static string FirstRun = "FirstRun.log";
+        public static string TempSensorDataFileName = "TempSensorData.txt";
+        public static uint MaxRetries = 5;
+        public static int LogBytesLimit = 10000000;
+        public static int InputDialogPosX = -1;
+        public static int InputDialogPosY = -1;
+        /// <summary>
+        /// Compared with the key codes that UI_StartWindow_KeyDown collects, so upper-case.
+        /// </summary>
+        public static string ServiceModePass = "SERVICE";
+        /// <summary>
+        /// How far, in hundredths of a degree, a range may be set beyond the calibrated range.
+        /// </summary>
+        public static int RangeMargin = 500;
+        public static Color TextBoxValueChangedColor = Color.Yellow;
+        /// <summary>
+        /// The configuration as read from the sensor at connect (the temp file's text).
+        /// </summary>
+        public static string ConfigurationRestore = "";
+    }
+
+    public static class Hardware
+    {
+        public const int DATA_BUFFER_SIZE = 128;
+    }
+
+    public static class RqOptions
+    {
+        public const byte DEVICE_TO_HOST = 0x80;
+        public const byte HOST_TO_DEVICE = 0x00;
+        public const byte CLASS_TYPE = 0x20;
+        public const byte RECIPIENT_DEVICE = 0x00;
+    }
+
+    public static class UserMessages
+    {
+        public static string msg_AboutToConfigureSensor = "The sensor is about to be configured. Do not disconnect the sensor or the interface until it is done.";
+        public static string msg_BatchFailedSavedFailed = "Saving the batch file failed";
+        public static string msg_ConfigurationsNotConfirmed = "Not all changed values are confirmed. Confirm each changed value with <Enter>, or cancel it with <ESC>.";
+        public static string msg_ConfiguringFailed = "Configuring the sensor failed.";
+        public static string msg_ConnectedSensorIsSpecial = "The connected sensor has a special output configuration.";
+        public static string msg_InterfaceDisconnected = "The interface is disconnected.";
+        public static string msg_InvalidRangeValueInput = "Invalid range value. Enter a value from 0,1 up to";
+        public static string msg_MainWindowAnalysingSensor = "Analysing sensor, please wait...\n";
+        public static string msg_MainWindowAnalysingSensorFailed = "Analysing the sensor failed.\n";
+        public static string msg_MainWindowConnectInterface = "Please connect the QG40N USB interface.";
+        public static string msg_MainWindowConnectSensor = "Please connect a sensor to the interface.";
+        public static string msg_MainWindowFoundSensor = "Sensor found.";
+        public static string msg_MainWindowInterfaceNotResponding = "The interface is not responding.";
+        public static string msg_MainWindowSensorAnalysingDone = "Analysing the sensor is done.\n";
+        public static string msg_MainWindowSensorNotResponding = "The sensor is not responding.";
+        public static string msg_RegistersNotReadProperly = "The sensor registers were not read properly; the program restarts.";
+        public static string msg_RestoreConfiguration = "The configuration read when the sensor was connected is about to be written back to the sensor.";
+        public static string msg_SensorNotSupported = "This sensor is not supported.";
+        public static string msg_WasUnableToReadSensorConfiguration = "Unable to read the sensor configuration; the program restarts.";
     }
 
     /// <summary>

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using LibUsbDotNet;
 using LibUsbDotNet.DeviceNotify;
 using Microsoft.VisualBasic;
-using QG40N;
+using static QG40NConfiguratorToolX86.QG40N;
 
 namespace QG40NConfiguratorToolX86
 {
