@@ -74,6 +74,8 @@ namespace QG40NConfiguratorToolX86
             // untouched.
             if (printDialog1.ShowDialog() == DialogResult.OK)
             {
+                // The preview control can leave its preview controller on the document (Mono).
+                printDocument1.PrintController = new System.Drawing.Printing.StandardPrintController();
                 printDocument1.Print();
             }
         }

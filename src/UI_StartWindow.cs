@@ -21,11 +21,12 @@ namespace QG40NConfiguratorToolX86
         public static bool HardwareInstallerRunned = false;
         public static bool ServiceModeIsOn = false;
         /// <summary>
-        /// Both streams open the same temp file at type load; Create truncates it, and the reader's
-        /// FileShare.ReadWrite is what lets it open while the writer holds it.
+        /// Both streams open the same temp file at type load; the writer's Create truncates it. The
+        /// reader opens first: its FileShare.ReadWrite is what lets the writer, and later rewrites
+        /// of the file, open while it holds it (Mono keeps the first opener's sharing for a file).
         /// </summary>
+        public static Stream iTempSensorDataStream = new FileStream(Constants.TempSensorDataFileName, FileMode.OpenOrCreate, FileAccess.Read, FileShare.ReadWrite);
         public static Stream oTempSensorDataStream = new FileStream(Constants.TempSensorDataFileName, FileMode.Create, FileAccess.Write, FileShare.Read);
-        public static Stream iTempSensorDataStream = new FileStream(Constants.TempSensorDataFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
         public static StreamReader TempSensorDataReader = new StreamReader(iTempSensorDataStream);
         public static StreamWriter TempSensorDataWriter = new StreamWriter(oTempSensorDataStream);
         /// <summary>
