@@ -198,7 +198,7 @@ namespace QG40NConfiguratorToolX86
     public static class UserMessages
     {
         public static string msg_AboutToConfigureSensor = "The sensor is about to be configured. Do not disconnect the sensor or the interface until it is done.";
-        public static string msg_BatchFailedSavedFailed = "Saving the batch file failed";
+        public static string msg_BatchFailedSavedFailed = "Saving the batch file failed.";
         public static string msg_ConfigurationsNotConfirmed = "Not all changed values are confirmed. Confirm each changed value with <Enter>, or cancel it with <ESC>.";
         public static string msg_ConfiguringFailed = "Configuring the sensor failed.";
         public static string msg_ConnectedSensorIsSpecial = "The connected sensor has a special output configuration.";
