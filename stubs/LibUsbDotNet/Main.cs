@@ -15,19 +15,12 @@ namespace LibUsbDotNet.Main
 
     public struct UsbSetupPacket
     {
-        public byte RequestType;
+        /// <summary>The one part of the packet that the interface stand-in acts on.</summary>
         public byte Request;
-        public short Value;
-        public short Index;
-        public short Length;
 
         public UsbSetupPacket(byte requestType, byte request, short value, short index, short length)
         {
-            RequestType = requestType;
             Request = request;
-            Value = value;
-            Index = index;
-            Length = length;
         }
     }
 
