@@ -89,9 +89,11 @@ namespace QG40NConfiguratorToolX86.Tests
             QG40NInterfaceApplication.UpdateAndValidateSensor();
             using (var print = new UI_PrintForm())
             {
-                PrintDocument page = Bench.Find<PrintPreviewControl>(print, "printPreviewControl1").Document;
-                page.PrintController = new PreviewPrintController();
-                page.Print();
+                // Renders the page on a bitmap: the test machine may have no printer.
+                using (var bitmap = new Bitmap(850, 1100))
+                using (var graphics = Graphics.FromImage(bitmap))
+                    typeof(UI_PrintForm).GetMethod("printDocument1_PrintPage", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(print, new object[] { print, new PrintPageEventArgs(graphics, Rectangle.Empty, Rectangle.Empty, null) });
                 string text = (string)typeof(UI_PrintForm).GetField("text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(print);
                 Assert.Contains("Original name: QG40N-SDXYH-045-AV-M12\n", text);
                 Assert.Contains("Actual range: ±45,0\n", text);
