@@ -641,7 +641,7 @@ namespace QG40NConfiguratorToolX86
             BufferedRegisters.DacReverseOutputB = QG40NInterfaceApplication.GetRegisterFromFile("1309");
             BufferedRegisters.DacReverseOutputC = QG40NInterfaceApplication.GetRegisterFromFile("1314");
 
-            FilterFactorLast = BufferedRegisters.FilterFactor;
+            FilterFactorLast = QG40NInterfaceApplication.CalculateMafTime(BufferedRegisters.FilterFactor);
             if (ThisSensor.IsInclino)
             {
                 RangeLast = QG40NInterfaceApplication.DivideString(BufferedRegisters.InclinationRange, 100);
@@ -878,10 +878,10 @@ namespace QG40NConfiguratorToolX86
             //******************************************
             if (System.IO.File.ReadAllText(Constants.TempSensorDataFileName) != Constants.ConfigurationRestore)
             {
-                System.IO.File.WriteAllText(Constants.TempSensorDataFileName, Constants.ConfigurationRestore);
                 DialogResult r = MessageBox.Show(UserMessages.msg_RestoreConfiguration, "Warning", MessageBoxButtons.OKCancel);
                 if (r == DialogResult.OK)
                 {
+                    System.IO.File.WriteAllText(Constants.TempSensorDataFileName, Constants.ConfigurationRestore);
                     RestoreConfiguration();
                     ConfigToSensor();
                 }

@@ -61,6 +61,12 @@ namespace QG40NConfiguratorToolX86.Tests
                 Bench.Key(range, Keys.Escape);
                 Assert.Equal("30,0", range.Text);
 
+                var filter = Bench.Find<TextBox>(editor, "FilterFactorTextBox");
+                filter.Text = "1105";
+                Bench.Key(filter, Keys.Escape);
+                Assert.Equal("110", filter.Text);
+                Assert.Equal("5", UI_DacEditWindow.BufferedRegisters.FilterFactor);
+
                 typeof(UI_DacEditWindow).GetMethod("ConfigToSensor", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, null);
             }
             Assert.Equal("-3000", Bench.Register(sensor, "r1302"));
