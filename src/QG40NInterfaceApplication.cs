@@ -6,6 +6,7 @@ using LibUsbDotNet;
 using LibUsbDotNet.Main;
 using LibUsbDotNet.DeviceNotify;
 using System.Text;
+using System.Globalization;
 using System.Windows.Forms;
 using LibUsbDotNet.LibUsb;
 using System.Threading;
@@ -90,8 +91,9 @@ namespace QG40NConfiguratorToolX86
 
 			try { p.Start(); }
 
-			catch (Exception x) { MessageBox.Show("Error: " + x.Message + ": " + p.StartInfo.FileName); }
-			finally { output = p.StandardOutput.ReadToEnd() + "\nExit code: " + p.ExitCode; }
+			catch (Exception x) { MessageBox.Show("Error: " + x.Message + ": " + p.StartInfo.FileName); return false; }
+			output = p.StandardOutput.ReadToEnd(); p.WaitForExit();
+			output += "\nExit code: " + p.ExitCode;
 
 			str = p.ExitCode.ToString().Trim();
 
@@ -118,9 +120,9 @@ namespace QG40NConfiguratorToolX86
             double t, f;
 
             time_ms = time_ms.Trim();
-            time_ms = time_ms.Replace(".", ",");
+            time_ms = time_ms.Replace(",", ".");
 
-            t = Convert.ToDouble(time_ms);
+            t = Convert.ToDouble(time_ms, CultureInfo.InvariantCulture);
 
             if(t == 0) return "";
             f = 1000/(6.2831 * t);
@@ -586,6 +588,7 @@ namespace QG40NConfiguratorToolX86
 						return "";			
 					}
 				}
+				Flags.CommunicationBusy = true;
 			}
 
 			
@@ -648,6 +651,7 @@ namespace QG40NConfiguratorToolX86
 				{
 					if (USB_sendCommand(USB_Commands.VENDOR_RQ_READ_BUFFER, 0) == 0)
 					{
+						hostBufferSum = 0;
 						for (i = 0; i < HostBuffer.Length; i++)
 						{
 							hostBufferSum = hostBufferSum + HostBuffer[i];
@@ -663,8 +667,7 @@ namespace QG40NConfiguratorToolX86
                 {
 					HostBuffer[i] = (byte)(msgToChar[i]);
                 }
-                if (i < HostBuffer.Length) i++;
-                HostBuffer[i] = 0;	
+                if (i < HostBuffer.Length) HostBuffer[i] = 0;
 
 
                 //--------1. WRITE host buffer to interface------------------------
@@ -910,7 +913,7 @@ namespace QG40NConfiguratorToolX86
                     if (!HostBufferAsString().Contains(" A=") && ret == 0) break;
                 }
 
-                if (i >= 2)
+                if (i >= 3)
                 {
                     MessageBox.Show("Sensor: failed to disable debug mode, ret: " + ret.ToString());
                     return;
@@ -1297,7 +1300,7 @@ namespace QG40NConfiguratorToolX86
             string reg = "r" + register + " > " + GetRegisterFromFile(register);
             string str = "r" + register + " > " + newVal;
 
-            File.WriteAllText(Constants.TempSensorDataFileName, Regex.Replace(File.ReadAllText(Constants.TempSensorDataFileName), reg, str));
+            File.WriteAllText(Constants.TempSensorDataFileName, Regex.Replace(File.ReadAllText(Constants.TempSensorDataFileName), Regex.Escape(reg), str.Replace("$", "$$")));
 
         }
 
@@ -1422,7 +1425,7 @@ namespace QG40NConfiguratorToolX86
                 {
                     if (splitter[i] == '-')
                     {
-                        if (varcntr > 6) varcntr = 5;										//prevent malformed type overflow error here
+                        if (varcntr >= 6) varcntr = 5;										//prevent malformed type overflow error here
                         else varcntr++;
                     }
                     else
@@ -1792,6 +1795,7 @@ namespace QG40NConfiguratorToolX86
                 g.DrawLine(borderPen, new Point(rect.X, rect.Y), new Point(rect.X + box.Padding.Left, rect.Y));
                 //Top2
                 g.DrawLine(borderPen, new Point(rect.X + box.Padding.Left + (int)strSize.Width, rect.Y), new Point(rect.X + rect.Width, rect.Y));
+                textBrush.Dispose(); borderPen.Dispose(); borderBrush.Dispose();
             }
         }
 

@@ -110,8 +110,8 @@ namespace QG40NConfiguratorToolX86
             "\nOriginalFullName: " + ThisSensor.ProductName.OriginalFullName +
             "\nMaterialHousing: " + ThisSensor.ProductName.MaterialHousing +
             "\nType: " + ThisSensor.ProductName.Type +
-            "\nSensitiveAxes: " + ThisSensor.SensitiveAxes +
-            "\nMounting: " + ThisSensor.Mounting +
+            "\nSensitiveAxes: " + ThisSensor.ProductName.SensitiveAxes +
+            "\nMounting: " + ThisSensor.ProductName.Mounting +
             "\nHs: " + ThisSensor.ProductName.Hs +
             "\nRedundant: " + ThisSensor.ProductName.Redundant +
             "\nOutputConfiguration: " + ThisSensor.ProductName.OutputConfiguration +

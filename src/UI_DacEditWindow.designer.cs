@@ -825,7 +825,7 @@ namespace QG40NConfiguratorToolX86
             ConfigLine[++n] = "w1314=" + BufferedRegisters.DacReverseOutputC;
             ConfigLine[++n] = "";
         }
-        private void ConfigToSensor()
+        private bool ConfigToSensor()
         {
             string Result = "";
             FeedBackLabel.Text = "Busy...";
@@ -849,7 +849,7 @@ namespace QG40NConfiguratorToolX86
                 {
                     MessageBox.Show("Could not configure sensor");
                     SaveToSensorButton.Enabled = true;
-                    return;
+                    return false;
                 }
 
                 QG40NInterfaceApplication.ReplaceRegisterFromFile(ConfigLine[i].Substring(1, 4), ConfigLine[i].Remove(0, 6));
@@ -865,6 +865,7 @@ namespace QG40NConfiguratorToolX86
             }
             FeedBackLabel.Text = "Sensor configured last on: " + DateTime.Now.ToString();
             CenterFeedBackLabel();
+            return true;
         }
         private void RestoreConfigurationButton_Click(object sender, EventArgs e)
         {
@@ -883,7 +884,12 @@ namespace QG40NConfiguratorToolX86
                 {
                     System.IO.File.WriteAllText(Constants.TempSensorDataFileName, Constants.ConfigurationRestore);
                     RestoreConfiguration();
-                    ConfigToSensor();
+                    if (!ConfigToSensor())
+                    {
+                        FeedBackLabel.Text = "";
+                        UI_SummaryForm.LiveMonitorOnHold = false;
+                        return;
+                    }
                 }
                 else
                 {
@@ -946,10 +952,10 @@ namespace QG40NConfiguratorToolX86
                 if (r == DialogResult.OK)
                 {
                     UI_SummaryForm.LiveMonitorOnHold = true;
-                    ConfigToSensor();
+                    bool configured = ConfigToSensor();
                     RegisterCurrentConfiguration();
                     SetupForm();
-                    FeedBackLabel.Text = "Sensor configured last on: " + DateTime.Now.ToString();
+                    FeedBackLabel.Text = configured ? "Sensor configured last on: " + DateTime.Now.ToString() : "Could not configure sensor";
                     QG40NInterfaceApplication.EnableSensorDebugMode(true);
                     UI_SummaryForm.LiveMonitorOnHold = false;
                 }

@@ -340,8 +340,11 @@ namespace QG40NConfiguratorToolX86
 
             // The coordinates are in hundredths of an inch from the page origin. The header sits
             // above the body, which starts 40 units lower.
-            e.Graphics.DrawString("Sensor \"" + SensorName + "\"", new Font("Arial", 14, FontStyle.Bold), Brushes.Black, 150, 125);
-            e.Graphics.DrawString(text, new Font("Arial", 10), Brushes.Black, 150, 165);
+            using (Font headerFont = new Font("Arial", 14, FontStyle.Bold), bodyFont = new Font("Arial", 10))
+            {
+                e.Graphics.DrawString("Sensor \"" + SensorName + "\"", headerFont, Brushes.Black, 150, 125);
+                e.Graphics.DrawString(text, bodyFont, Brushes.Black, 150, 165);
+            }
 
             // Skipped when the logo file could not be loaded in the constructor.
             if (imageOk)
@@ -356,6 +359,7 @@ namespace QG40NConfiguratorToolX86
         {
             // Closing this window releases the hold on the live monitor in the summary form.
             UI_SummaryForm.LiveMonitorOnHold = false;
+            image?.Dispose();
         }
 
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

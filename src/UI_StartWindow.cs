@@ -454,11 +454,11 @@ namespace QG40NConfiguratorToolX86
                     }
                     else
                     {
-                        StartReadSensorRegistersHold = true;
+                        StartReadSensorRegistersHold = false;
                     }
                     break;
                 default:
-                    StartReadSensorRegistersHold = true;
+                    StartReadSensorRegistersHold = false;
                     break;
             }
         }

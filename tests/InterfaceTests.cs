@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using LibUsbDotNet.DeviceNotify;
 using Xunit;
 
@@ -99,6 +100,22 @@ namespace QG40NConfiguratorToolX86.Tests
             Bench.Plug(Bench.Dac, s => s.Replace("r1303 > 4500\n", ""));
             Assert.Equal("", QG40NInterfaceApplication.SendMessageToInterface("r1303"));
             Assert.False(Flags.SensorIsAlive);
+        }
+
+        [Fact]
+        public void ASenderThatWaitedHoldsTheInterfaceUntilItsReply()
+        {
+            Bench.Plug(Bench.Dac);
+            Flags.CommunicationBusy = true;
+            string reply = null;
+            var second = new Thread(() => reply = QG40NInterfaceApplication.SendMessageToInterface("r1303"));
+            second.Start();
+            Thread.Sleep(50);
+            Flags.CommunicationBusy = false;
+            bool held = false;
+            while (second.IsAlive) held |= Flags.CommunicationBusy;
+            Assert.True(held);
+            Assert.Equal("r1303 > 4500", reply);
         }
 
         [Fact]

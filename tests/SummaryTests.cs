@@ -86,6 +86,17 @@ namespace QG40NConfiguratorToolX86.Tests
             Assert.Equal("2,00", QG40NInterfaceApplication.DivideString("200", 100, "0.00"));
             Assert.Equal("3050", QG40NInterfaceApplication.MultiplyString("30,5", 100));
             Assert.False(QG40NInterfaceApplication.CheckIfStringIsNumber("-1"));
+
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            try
+            {
+                Assert.Equal("106.10", QG40NInterfaceApplication.CalculateCutOffFrequency("1.5"));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
