@@ -77,7 +77,7 @@ namespace QG40NConfiguratorToolX86
 
         public static bool InstallFilter()
         {
-			string str;
+			string exitCode;
 			string Arch = GetProcArch();
 
 			string output = "";
@@ -95,9 +95,9 @@ namespace QG40NConfiguratorToolX86
 			output = p.StandardOutput.ReadToEnd(); p.WaitForExit();
 			output += "\nExit code: " + p.ExitCode;
 
-			str = p.ExitCode.ToString().Trim();
+			exitCode = p.ExitCode.ToString().Trim();
 
-			if (str != "0")MessageBox.Show("Installer exited with an error code: " + str);
+			if (exitCode != "0")MessageBox.Show("Installer exited with an error code: " + exitCode);
 
 			if (output.ToLower().Contains("vid_16c0") && output.ToLower().Contains("stopping devices..")
 					&& output.ToLower().Contains("starting devices..") && output.ToLower().Contains("installing"))
@@ -136,7 +136,6 @@ namespace QG40NConfiguratorToolX86
                 double time_temp, avr;
                 time_temp = Convert.ToDouble(time);  //in ms
 
-                avr = 0;
                 avr = time_temp / 22;
 
                 return avr.ToString("0");
@@ -411,7 +410,7 @@ namespace QG40NConfiguratorToolX86
 
 		private static int USB_sendCommand(byte cmd, byte dir)
 		{
-			return USB_sendCommand(cmd, dir, (short)Hardware.DATA_BUFFER_SIZE);
+			return USB_sendCommand(cmd, dir, Hardware.DATA_BUFFER_SIZE);
 		}
 
         private static int USB_sendCommand(byte cmd, byte dir, short len)
@@ -469,7 +468,7 @@ namespace QG40NConfiguratorToolX86
                 len = 0;
             }
 
-			if (Flags.SafeModeOn) len = ((short)Hardware.DATA_BUFFER_SIZE);
+			if (Flags.SafeModeOn) len = Hardware.DATA_BUFFER_SIZE;
 
 
 			UsbSetupPacket p = new UsbSetupPacket((byte)(dir | RqOptions.CLASS_TYPE | RqOptions.RECIPIENT_DEVICE), cmd, 0, 0, len);
@@ -600,8 +599,6 @@ namespace QG40NConfiguratorToolX86
 			
 			uint cntr = 0;
 			uint hostBufferSum = 0;
-			
-			string fullResp = "";
             
 			SendMessageTotalInvokes++;
 			Flags.SafeModeOn = false;
@@ -673,9 +670,7 @@ namespace QG40NConfiguratorToolX86
                 //--------1. WRITE host buffer to interface------------------------
                 err += USB_sendCommand(USB_Commands.VENDOR_RQ_WRITE_BUFFER, 0);
 
-				short length = (short)Hardware.DATA_BUFFER_SIZE;
-
-				length = (short)HostBufferAsString().Length;
+				short length = (short)HostBufferAsString().Length;
 
                 //--------2. READ host buffer (to check content)-------------------
                 err += USB_sendCommand(USB_Commands.VENDOR_RQ_READ_BUFFER, 0, length);
@@ -864,7 +859,7 @@ namespace QG40NConfiguratorToolX86
 
 		public static double CalculateSuccessRate()
 		{
-			return ((double)SendMessageTotalInvokes / (double)SendMessageTotalMessages) * 100;					
+			return ((double)SendMessageTotalInvokes / SendMessageTotalMessages) * 100;					
 		}
 
 		public static string HostBufferAsString()
@@ -925,19 +920,19 @@ namespace QG40NConfiguratorToolX86
 
         }
 
-        public static int EnableSensorDebugMode(bool EnableSensorDebugMode)
+        public static int EnableSensorDebugMode(bool enable)
         {
             if (!ThisSensor.IsDacType || ThisSensor.V13_OrLater) return 0;
-            int ss = 0;
+            int tries = 0;
 
             string respFromInterface = "";
 
             Flags.InterfaceLogOn = false;
 
-            if (EnableSensorDebugMode) {
+            if (enable) {
                 respFromInterface = SendMessageToInterface("d");
             }
-            if (respFromInterface.Contains("debug") || !EnableSensorDebugMode)
+            if (respFromInterface.Contains("debug") || !enable)
             {
                 ThisSensor.ContinuesListeningIsOn = true;
                 USB_sendCommand(USB_Commands.INTERFACE_RECEIVE_MODE_ON, 0);               
@@ -954,7 +949,7 @@ namespace QG40NConfiguratorToolX86
 				USB_sendCommand(USB_Commands.VENDOR_RQ_READ_BUFFER, 0);
 				Thread.Sleep(200);
 			
-				if(++ss > 8)
+				if(++tries > 8)
 				{
 						return 0;
 				}
@@ -1339,7 +1334,7 @@ namespace QG40NConfiguratorToolX86
 			if(!Flags.ReportDebugData) return;
 			
 			try{
-				ofile.WriteLine(data);
+				DebugLogWriter.WriteLine(data);
 			}
 			catch(Exception){
 			}
@@ -1414,25 +1409,25 @@ namespace QG40NConfiguratorToolX86
 
                 //Determining sensor type, power supply and parent behavior
                 String[] SNameSplit = new String[7];
-                char[] splitter = new char[40];
+                char[] nameChars;
                 int varcntr = 0;
 
                 //Clear array first (no garbage)
                 for (int i = 0; i < SNameSplit.Length; i++) SNameSplit[i] = ""; 
 
-                splitter = ThisSensor.ProductName.OriginalFullName.ToCharArray();
-                for (int i = 0; i < splitter.Length; i++)
+                nameChars = ThisSensor.ProductName.OriginalFullName.ToCharArray();
+                for (int i = 0; i < nameChars.Length; i++)
                 {
-                    if (splitter[i] == '-')
+                    if (nameChars[i] == '-')
                     {
                         if (varcntr >= 6) varcntr = 5;										//prevent malformed type overflow error here
                         else varcntr++;
                     }
                     else
-                        SNameSplit[varcntr] = SNameSplit[varcntr].Insert(SNameSplit[varcntr].Length, splitter[i] + "");
+                        SNameSplit[varcntr] = SNameSplit[varcntr].Insert(SNameSplit[varcntr].Length, nameChars[i] + "");
                 }
 
-                //Power supply type - cable - done.
+                //Power supply type - cable
                 //------------------------------------------------------------------------------
                 if (SNameSplit[5] == "")
                 {
@@ -1456,7 +1451,7 @@ namespace QG40NConfiguratorToolX86
 				
 				
                 //------------------------------
-                //Inclino or accelo - done.
+                //Inclino or accelo
                 //-------------------------------
                 ThisSensor.IsInclino = true;
                 ThisSensor.ProductName.MaterialHousing = SNameSplit[1].Substring(0, 1);
@@ -1490,7 +1485,7 @@ namespace QG40NConfiguratorToolX86
                 else ThisSensor.units = "g";              
 
                 //------------------------------
-                //Vertical horizontal - done
+                //Vertical horizontal
                 //-------------------------------
                 if(SNameSplit[1].Length > 1)
                     SNameSplit[1] = SNameSplit[1].Remove(0, 1);
@@ -1552,7 +1547,7 @@ namespace QG40NConfiguratorToolX86
                 }
 
                 //------------------------------
-                //High speed or Narrow band - done.
+                //High speed or Narrow band
                 //-------------------------------
                 SNameSplit[2] = SNameSplit[2].Replace(",", ".");
                 SNameSplit[2] = SNameSplit[2].ToUpper();
@@ -1564,13 +1559,13 @@ namespace QG40NConfiguratorToolX86
                 }
 
                 //------------------------------
-                // Range - done
+                // Range
                 //-------------------------------
                 ThisSensor.CalibratedRange = SNameSplit[2];
                 ThisSensor.CalibratedRange = ThisSensor.CalibratedRange.TrimStart("0".ToCharArray());
 
                 //------------------------------
-                // Redundant (or double) sensor? - done
+                // Redundant (or double) sensor?
                 //-------------------------------
                 if (SNameSplit[3].StartsWith("2"))
                 {
@@ -1579,7 +1574,7 @@ namespace QG40NConfiguratorToolX86
                 }
 
                 //------------------------------
-                // Output type - done (not i6 mA)
+                // Output type (not i6 mA)
                 //-------------------------------
                 ThisSensor.IsDacType = true;
 
@@ -1634,7 +1629,7 @@ namespace QG40NConfiguratorToolX86
 
 
                 //------------------------------
-                // Cable - done
+                // Cable
                 //-------------------------------
                 ThisSensor.ProductName.Cable = SNameSplit[4].ToUpper();
             }
@@ -1653,7 +1648,7 @@ namespace QG40NConfiguratorToolX86
 
             try
             {
-                res = ((double)(double)((double)Convert.ToDecimal(str) / fac)).ToString("0.0");   //divide by 100 AND proper 000.0 format
+                res = ((double)Convert.ToDecimal(str) / fac).ToString("0.0");   //divide by 100 AND proper 000.0 format
             }
             catch (Exception)
             {
@@ -1672,7 +1667,7 @@ namespace QG40NConfiguratorToolX86
 
             try
             {
-                res = ((double)(double)((double)Convert.ToDecimal(str) / fac)).ToString(format);
+                res = ((double)Convert.ToDecimal(str) / fac).ToString(format);
             }
             catch (Exception)
             {
@@ -1687,7 +1682,7 @@ namespace QG40NConfiguratorToolX86
             string res;
 
             try{
-			res = ((double)(double)Convert.ToDecimal(str) * fac).ToString("0");
+			res = ((double)Convert.ToDecimal(str) * fac).ToString("0");
 			}
 			catch(Exception ex)
 			{
@@ -1704,7 +1699,7 @@ namespace QG40NConfiguratorToolX86
 
             try
             {
-                res = ((double)(double)Convert.ToDecimal(str) * fac).ToString(format);
+                res = ((double)Convert.ToDecimal(str) * fac).ToString(format);
             }
             catch (Exception ex)
             {
@@ -1802,13 +1797,13 @@ namespace QG40NConfiguratorToolX86
         public static int bytesWritten;
         public static bool MonitorOn = true;
         public static UsbDevice QG40NConfigurator = null;
-   		public static UsbDeviceFinder QG40NConfiguratorFinder = new UsbDeviceFinder(0x16C0, 0x05DF);
+   		public static UsbDeviceFinder QG40NConfiguratorFinder = new UsbDeviceFinder(Constants.VID, Constants.PID);
         public static byte[] HostBuffer = new byte[Hardware.DATA_BUFFER_SIZE];
 		public static int USBErrors = 0;
 		public static int SendMessageTotalInvokes = 0;
 		public static int SendMessageTotalMessages = 0;
 		public static string DebugLogFileName = "Interface LOG.txt";
-		public static StreamWriter ofile = null;
+		public static StreamWriter DebugLogWriter = null;
 		public static int logdataSize = 0;
         public static string[] ConfigurationFile = new string[200];
 		public static StreamWriter FirstRunWriter = null;

@@ -73,7 +73,7 @@ namespace QG40NConfiguratorToolX86
             {
                 // The debug log writer only exists when logging is on; logdata is called
                 // afterwards regardless of that.
-                QG40NInterfaceApplication.ofile = new StreamWriter(QG40NInterfaceApplication.DebugLogFileName);
+                QG40NInterfaceApplication.DebugLogWriter = new StreamWriter(QG40NInterfaceApplication.DebugLogFileName);
             }
             CheckIfSensorIsConnected.WorkerSupportsCancellation = true;
             SensorReadRegisterTask.WorkerSupportsCancellation = true;
@@ -112,7 +112,7 @@ namespace QG40NConfiguratorToolX86
                 iTempSensorDataStream.Close();
                 oTempSensorDataStream.Close();
                 QG40NInterfaceApplication.EnableInterfaceLeds();
-                QG40NInterfaceApplication.ofile.Close();
+                QG40NInterfaceApplication.DebugLogWriter.Close();
             }
             catch (Exception)
             {

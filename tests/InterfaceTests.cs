@@ -133,18 +133,18 @@ namespace QG40NConfiguratorToolX86.Tests
         public void DebugLogStopsAtItsLimit()
         {
             var log = new MemoryStream();
-            QG40NInterfaceApplication.ofile = new StreamWriter(log);
+            QG40NInterfaceApplication.DebugLogWriter = new StreamWriter(log);
             QG40NInterfaceApplication.logdataSize = Constants.LogBytesLimit + 1;
             try
             {
                 QG40NInterfaceApplication.logdata("first");
                 QG40NInterfaceApplication.logdata("second");
-                QG40NInterfaceApplication.ofile.Flush();
+                QG40NInterfaceApplication.DebugLogWriter.Flush();
                 Assert.Equal("first" + Environment.NewLine, System.Text.Encoding.UTF8.GetString(log.ToArray()));
             }
             finally
             {
-                QG40NInterfaceApplication.ofile = null;
+                QG40NInterfaceApplication.DebugLogWriter = null;
                 QG40NInterfaceApplication.logdataSize = 0;
                 Flags.ReportDebugData = true;
             }
