@@ -34,12 +34,12 @@ namespace QG40NConfiguratorToolX86
         /// registers.
         /// </summary>
         private static bool StartReadSensorRegistersHold = false;
-        private static bool ReadingSensorRegisersBusy = false;
+        private static bool ReadingSensorRegistersBusy = false;
         /// <summary>
         /// Keystrokes collected since the last Return, compared with the service password on KeyUp.
         /// </summary>
         private string pass = "";
-        private Process[] WindowsInstallerProcess = Process.GetProcessesByName("dinotyfi");
+        private Process[] WindowsInstallerProcess = Process.GetProcessesByName("dinotify");
         private int debugcnt;
 
         private IContainer components;
@@ -139,17 +139,17 @@ namespace QG40NConfiguratorToolX86
             progressBar1.Step = 1;
             UI_MainWindowTextBox.Clear();
             // A read already running leaves the text box cleared but starts no second worker.
-            if (ReadingSensorRegisersBusy)
+            if (ReadingSensorRegistersBusy)
             {
                 return;
             }
             try
             {
-                if (!ReadingSensorRegisersBusy)
+                if (!ReadingSensorRegistersBusy)
                 {
                     SensorReadRegisterTask.RunWorkerAsync();
                 }
-                ReadingSensorRegisersBusy = true;
+                ReadingSensorRegistersBusy = true;
             }
             catch (Exception E)
             {
@@ -176,7 +176,7 @@ namespace QG40NConfiguratorToolX86
 
             // A table with no 9999 in its first 100 entries ends the loop without setting
             // ReadRegisterDone, so completion reports failure.
-            for (var xx = 0; xx < 100; xx++)
+            for (var i = 0; i < MaxRegisters; i++)
             {
                 while (StartReadSensorRegistersHold)
                 {
@@ -185,22 +185,22 @@ namespace QG40NConfiguratorToolX86
                 if (!Flags.QG40NConfiguratorIsAlive)
                 {
                     MessageBox.Show(UserMessages.msg_InterfaceDisconnected);
-                    ReadingSensorRegisersBusy = false;
+                    ReadingSensorRegistersBusy = false;
                     return;
                 }
                 if (ThisSensor.IsDacType)
                 {
-                    // Integer division makes xx / 100 zero for every xx below 100, so the value
+                    // Integer division makes i / 100 zero for every i below 100, so the value
                     // passed is always 0; the handler ignores it and steps the bar once.
-                    worker.ReportProgress(xx / 100 * DAC.Registers.Length);
-                    resp = QG40NInterfaceApplication.SendMessageToInterface("r" + DAC.Registers[xx]);
+                    worker.ReportProgress(i / 100 * DAC.Registers.Length);
+                    resp = QG40NInterfaceApplication.SendMessageToInterface("r" + DAC.Registers[i]);
                 }
                 else
                 {
-                    worker.ReportProgress(xx / 100 * Tilt.Registers.Length);
-                    resp = QG40NInterfaceApplication.SendMessageToInterface("r" + Tilt.Registers[xx]);
+                    worker.ReportProgress(i / 100 * Tilt.Registers.Length);
+                    resp = QG40NInterfaceApplication.SendMessageToInterface("r" + Tilt.Registers[i]);
                 }
-                // A lost sensor ends the work without clearing ReadingSensorRegisersBusy here;
+                // A lost sensor ends the work without clearing ReadingSensorRegistersBusy here;
                 // RunWorkerCompleted clears it.
                 if (!Flags.SensorIsAlive)
                 {
@@ -219,24 +219,24 @@ namespace QG40NConfiguratorToolX86
                             UI_MainWindowTextBox.AppendText(E.Message + " - TempSensorData\n");
                         }
                         catch (Exception) { }
-                        ReadingSensorRegisersBusy = false;
+                        ReadingSensorRegistersBusy = false;
                         return;
                     }
                 }
                 // The 9999 sentinel is itself sent and its reply stored before the loop stops.
                 if (ThisSensor.IsDacType)
                 {
-                    if (DAC.Registers[xx] == 9999)
+                    if (DAC.Registers[i] == 9999)
                     {
                         Flags.ReadRegisterDone = true;
-                        ReadingSensorRegisersBusy = false;
+                        ReadingSensorRegistersBusy = false;
                         return;
                     }
                 }
-                else if (Tilt.Registers[xx] == 9999)
+                else if (Tilt.Registers[i] == 9999)
                 {
                     Flags.ReadRegisterDone = true;
-                    ReadingSensorRegisersBusy = false;
+                    ReadingSensorRegistersBusy = false;
                     return;
                 }
 
@@ -245,7 +245,7 @@ namespace QG40NConfiguratorToolX86
                 if (resp.Contains("error"))
                 {
                     MessageBox.Show(UserMessages.msg_MainWindowInterfaceNotResponding);
-                    ReadingSensorRegisersBusy = false;
+                    ReadingSensorRegistersBusy = false;
                     return;
                 }
             }
@@ -276,7 +276,7 @@ namespace QG40NConfiguratorToolX86
                 UI_MainWindowTextBox.AppendText(UserMessages.msg_MainWindowAnalysingSensorFailed);
                 Flags.CheckIfSensorIsConnectedHold = false;
             }
-            ReadingSensorRegisersBusy = false;
+            ReadingSensorRegistersBusy = false;
         }
 
         /// <summary>
@@ -286,8 +286,8 @@ namespace QG40NConfiguratorToolX86
         private void CheckIfSensorIsConnected_DoWork(object sender, DoWorkEventArgs e)
         {
             Thread.CurrentThread.Name = "CheckIfSensorIsConnected_DoWork";
-            var msg1 = "";
-            var msg2 = "";
+            var msg = "";
+            var lastMsg = "";
             var textBox = "";
             for (;;)
             {
@@ -305,7 +305,7 @@ namespace QG40NConfiguratorToolX86
                             // TrimStart removes any leading characters from the set "r1000 > ",
                             // not the prefix as a string.
                             QG40NInterfaceApplication.GetQG40NSpecsFromSensorName(resp.TrimStart("r1000 > ".ToCharArray()));
-                            msg1 = UserMessages.msg_MainWindowFoundSensor;
+                            msg = UserMessages.msg_MainWindowFoundSensor;
                             try
                             {
                                 BeginInvoke(new MethodInvoker(delegate { StartReadSensorRegisters(); }));
@@ -325,13 +325,13 @@ namespace QG40NConfiguratorToolX86
                         }
                         else
                         {
-                            msg1 = UserMessages.msg_SensorNotSupported;
+                            msg = UserMessages.msg_SensorNotSupported;
                         }
                     }
                     else
                     {
                         Flags.SensorIsAlive = false;
-                        msg1 = UserMessages.msg_MainWindowConnectSensor;
+                        msg = UserMessages.msg_MainWindowConnectSensor;
                     }
                 }
                 else
@@ -346,7 +346,7 @@ namespace QG40NConfiguratorToolX86
                                 DialogResult.Yes)
                             {
                                 MessageBox.Show("Please connect the QG40N USB-interface. Wait untill Windows has finished installing, then press OK");
-                                int eqcnt = 0;
+                                int waitCount = 0;
                                 while (QG40NInterfaceApplication.WindowsInstallerIsBusy())
                                 {
                                     BeginInvoke(new MethodInvoker(delegate
@@ -357,7 +357,7 @@ namespace QG40NConfiguratorToolX86
                                     Thread.Sleep(100);
                                     // Waits at most 150 x 100 ms, about 15 s, for Windows
                                     // Installer before installing anyway.
-                                    if (++eqcnt > 150)
+                                    if (++waitCount > 150)
                                     {
                                         break;
                                     }
@@ -400,18 +400,18 @@ namespace QG40NConfiguratorToolX86
                             UI_MainWindowTextBox.AppendText("Installing interface, this could take a moment...");
                         }));
                     }
-                    msg1 = UserMessages.msg_MainWindowConnectInterface;
+                    msg = UserMessages.msg_MainWindowConnectInterface;
                 }
                 // Skips redundant redraws; textBox stays empty until the first BeginInvoke runs,
                 // which forces the first message through.
-                if (msg1 != msg2 || textBox == "")
+                if (msg != lastMsg || textBox == "")
                 {
                     try
                     {
                         BeginInvoke(new MethodInvoker(delegate
                         {
                             UI_MainWindowTextBox.Clear();
-                            UI_MainWindowTextBox.AppendText(msg1);
+                            UI_MainWindowTextBox.AppendText(msg);
                             // Runs later on the UI thread, so textBox is updated asynchronously
                             // from this loop.
                             textBox = UI_MainWindowTextBox.Text;
@@ -419,7 +419,7 @@ namespace QG40NConfiguratorToolX86
                     }
                     catch (Exception) { }
                 }
-                msg2 = msg1;
+                lastMsg = msg;
             }
         }
 
@@ -473,8 +473,8 @@ namespace QG40NConfiguratorToolX86
             Flags.CheckIfSensorIsConnectedHold = true;
             StartReadSensorRegistersHold = true;
             Flags.BatchUploadstartedFormMain = true;
-            UI_BatchUploadWindow vbaBatchUploadWindow = new UI_BatchUploadWindow();
-            vbaBatchUploadWindow.Show();
+            UI_BatchUploadWindow batchUploadWindow = new UI_BatchUploadWindow();
+            batchUploadWindow.Show();
             Hide();
         }
 
