@@ -671,7 +671,7 @@ namespace QG40NConfiguratorToolX86
                 else
                 {
                     PlusminusLabel.Show();
-                    double temp = ((double)range / 100.0);
+                    double temp = range / 100.0;
                     RangetextBox.Text = temp.ToString("0.0");
                 }
                 RangeLabelA.Text = "Inclination range";
@@ -759,10 +759,10 @@ namespace QG40NConfiguratorToolX86
             FilterCutOffFrequencyLabel.Text = QG40NInterfaceApplication.CalculateCutOffFrequency(FilterFactorTextBox.Text) + "Hz";
             RangetextBox.BackColor = Color.White;
 
-            double range2 = Convert.ToDouble(ThisSensor.CalibratedRange);
-            if (range2 + (Constants.RangeMargin / 100.0) <= 179.9)
+            double calibratedRange = Convert.ToDouble(ThisSensor.CalibratedRange);
+            if (calibratedRange + (Constants.RangeMargin / 100.0) <= 179.9)
             {
-                RangeInformationLabel.Text = "(Value up to " + (range2 + (Constants.RangeMargin / 100.0)).ToString("0.0") + ")";
+                RangeInformationLabel.Text = "(Value up to " + (calibratedRange + (Constants.RangeMargin / 100.0)).ToString("0.0") + ")";
             }
             else
             {
@@ -1193,13 +1193,13 @@ namespace QG40NConfiguratorToolX86
         }
         private void CalculateFilterPresets(int PresetCase)
         {
-            RegisterFitlerConfiguration(1, PresetCase * 6, PresetCase * 4);
+            RegisterFilterConfiguration(1, PresetCase * 6, PresetCase * 4);
         }
-        public static void RegisterFitlerConfiguration(int StatLpfEn, int StatLpfBand, int stringStatLpfFac)
+        public static void RegisterFilterConfiguration(int StatLpfEn, int StatLpfBand, int StatLpfFac)
         {
             BufferedRegisters.StaticLowPassFilterEnable = StatLpfEn.ToString();
             BufferedRegisters.StaticLowPassFilterBand = StatLpfBand.ToString();
-            BufferedRegisters.StaticLowPassFilterFactor = stringStatLpfFac.ToString();
+            BufferedRegisters.StaticLowPassFilterFactor = StatLpfFac.ToString();
         }
 
         private void UserInformationTextBox_TextChanged(object sender, EventArgs e)
@@ -1226,8 +1226,7 @@ namespace QG40NConfiguratorToolX86
 
         private void FilterTrackBar_Scroll(object sender, EventArgs e)
         {
-            int test = FilterTrackBar.Value;
-            if (test.ToString() != "0")
+            if (FilterTrackBar.Value != 0)
             {
                 FilterValueLabel.Text = FilterTrackBar.Value.ToString() + "0%";
             }

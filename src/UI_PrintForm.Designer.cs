@@ -37,7 +37,7 @@ namespace QG40NConfiguratorToolX86
             this.CancButton.TabIndex = 0;
             this.CancButton.Text = "Cancel";
             this.CancButton.UseVisualStyleBackColor = true;
-            this.CancButton.Click += new System.EventHandler(this.button1_Click);
+            this.CancButton.Click += new System.EventHandler(this.CancButton_Click);
             // 
             // PrintButton
             // 

@@ -61,7 +61,7 @@ namespace QG40NConfiguratorToolX86
             form.Show();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void CancButton_Click(object sender, EventArgs e)
         {
             Close();
         }
