@@ -9,14 +9,14 @@ namespace QG40NConfiguratorToolX86
     {
         //! This class contains all registers which are used by the sensor
 
-        private static bool contains(uint[] arr, int seq)
+        private static bool contains(uint[] arr, int reg)
         {
             // Linear scan; the lists hold well under a hundred entries. Comparing uint with int
             // promotes both to long, so a negative reg never matches instead of wrapping to a
             // large uint.
             for (int e = 0; e < arr.Length; e++)
             {
-                if (arr[e] == seq)
+                if (arr[e] == reg)
                 {
                     return true;
                 }
